@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 namespace G2Map
@@ -11,6 +12,14 @@ namespace G2Map
         public EventForm()
         {
             InitializeComponent();
+            // The Localizer records every tool strip item by its name, and the grid's own toolbar
+            // items have none: named, they no longer clash with each other.
+            int i = 0;
+            foreach (ToolStrip strip in propertyGrid.Controls.OfType<ToolStrip>())
+            {
+                foreach (ToolStripItem item in strip.Items)
+                    item.Name = propertyGrid.Name + "Item" + i++;
+            }
         }
     }
 }

@@ -27,7 +27,7 @@ namespace G2Map
         Game game;
         Map selectedMap;
         Event selectedEvent;
-        EventForm eventForm;
+        internal EventForm eventForm;
 
         public MainForm()
         {

@@ -93,11 +93,10 @@ namespace G2Map.Tests
         [Fact]
         public void LocalizerFallsBackAndRejectsMissingKeys()
         {
-            string dir = Path.GetDirectoryName(typeof(Program).Assembly.Location);
-            var doc = XDocument.Load(Path.Combine(dir, "XML", "Localization.xml"));
+            var doc = XDocument.Load(TestImage.LocalizationFile);
             doc.Root.Add(new XElement("Language", new XAttribute("Culture", "de-DE"),
                 new XElement("Strings", new XElement("String", new XAttribute("Name", "MapSingular"), "Karte"))));
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            string path = Path.Combine(TestImage.Folder, Guid.NewGuid() + ".xml");
             doc.Save(path);
             var localizer = new Localizer(path);
 

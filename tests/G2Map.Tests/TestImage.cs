@@ -20,10 +20,23 @@ namespace G2Map.Tests
         public const uint WarpRecord = Events + 3, TriggerRecord = WarpRecord + 6, PersonRecord = TriggerRecord + 8 + 7;
         public const uint WildRecord = 0x2A5E9;
 
+        /// <summary>
+        /// The tests' files and settings, removed when the tests end.
+        /// </summary>
+        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "g2map-tests-" + Guid.NewGuid().ToString("N"));
+
         static TestImage()
         {
-            string dir = Path.GetDirectoryName(typeof(Program).Assembly.Location);
-            Program.Localize = new Localizer(Path.Combine(dir, "XML", "Localization.xml"));
+            Directory.CreateDirectory(Folder);
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => Directory.Delete(Folder, true);
+            // Configuration keeps its file under the user's configuration folder: here, the tests' own.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
+            Program.Localize = new Localizer(LocalizationFile);
+        }
+
+        public static string LocalizationFile
+        {
+            get { return Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "XML", "Localization.xml"); }
         }
 
         public static void Setup()
@@ -119,8 +132,8 @@ namespace G2Map.Tests
             Put16(data, 0x94002, Pointer(0x94004 + 18));
             for (uint i = 0x94004 + 27; i < 0x94100; i++)
                 data[i] = 0xFF;
-            PutMap(data, 0x94004, Attributes, 0, 2, 2, Blocks, Events);
-            PutMap(data, 0x94004 + 9, Attributes + 12, 1, 1, 1, Blocks + 4, Events + 0x40);
+            PutMap(data, 0x94004, Attributes, 1, 2, 2, Blocks, Events);
+            PutMap(data, 0x94004 + 9, Attributes + 12, 0, 1, 1, Blocks + 4, Events + 0x40);
             PutMap(data, 0x94004 + 18, Attributes + 24, 1, 3, 2, Blocks, Events + 0x40);
             // Map 0.0: blocks 0 1 / 1 0; map 0.1: block 200, past the tileset's 128 blocks.
             Put(data, Blocks, 0, 1, 1, 0, 200);
@@ -139,7 +152,7 @@ namespace G2Map.Tests
 
         public static string Write(byte[] data = null)
         {
-            string path = Path.Combine(Path.GetTempPath(), "g2map-" + Guid.NewGuid().ToString("N") + ".gbc");
+            string path = Path.Combine(Folder, Guid.NewGuid().ToString("N") + ".gbc");
             File.WriteAllBytes(path, data ?? Build());
             return path;
         }
