@@ -61,7 +61,7 @@ namespace G2Map.Tests
         }
 
         [Fact]
-        public void OpensListsAndSavesTheImage()
+        public void OpensAndListsTheImage()
         {
             Open();
             Assert.Equal("Pokémon Crystal (English v1.0)", form.Text);
@@ -71,12 +71,6 @@ namespace G2Map.Tests
             Assert.Equal("Bank 0", bank.Text);
             Assert.Equal("Offset 0x94004\n2 maps", bank.ToolTipText);
             Assert.Equal(new[] { "0.0: ROUTE", "0.1: NEW BARK TOWN" }, bank.Nodes.Cast<TreeNode>().Select((x) => x.Text));
-
-            SelectMap("0.0");
-            ClickMap(64 + 5, 32 + 5);
-            ((Warp)form.eventForm.propertyGrid.SelectedObject).TargetBank = 7;
-            form.saveToolStripMenuItem.PerformClick();
-            Assert.Equal(7, File.ReadAllBytes(path)[TestImage.WarpRecord + 3]);
         }
 
         [Fact]
@@ -107,10 +101,12 @@ namespace G2Map.Tests
         }
 
         [Fact]
-        public void EventWindowEditGoesIntoTheFileAndDockSwitches()
+        public void EventWindowEditIsSavedAndDockSwitches()
         {
             Open();
             SelectMap("0.0");
+            ClickMap(64 + 5, 32 + 5);
+            Assert.IsType<Warp>(form.eventForm.propertyGrid.SelectedObject);
             ClickMap(96 + 5, 64 + 5);
             var person = (Person)form.eventForm.propertyGrid.SelectedObject;
             TypeDescriptor.GetProperties(person)["SpriteNumber"].SetValue(person, (byte)9);
