@@ -188,13 +188,14 @@ namespace G2Map
             selectedMap = map;
             selectedEvent = null;
             eventForm.propertyGrid.SelectedObject = null;
+            // Choosing the palette again draws the map.
             FillPaletteBox();
-            DrawMap();
         }
 
         /// <summary>
         /// Added after LocalizeForm, which fills an empty combo box with plain items; the images
-        /// are the shown map's tileset in each palette set.
+        /// are the shown map's tileset in each palette set. The emptied box chooses the stored
+        /// palette again, and that redraws the map.
         /// </summary>
         void FillPaletteBox()
         {
