@@ -231,10 +231,8 @@ namespace G2Map
 
                     if (!newStyle)
                     {
-                        // Matches by prefix, so a control whose name starts with this control's
-                        // name also matches. Each key must carry ":index" or keyElems[1] throws,
-                        // and the index must be inside the item list.
-                        var comboDict = language.ControlData.Where(x => x.Key.Item1 == formName && x.Key.Item2.StartsWith(control.Name));
+                        // Only "name:index" keys; the index must be inside the item list.
+                        var comboDict = language.ControlData.Where(x => x.Key.Item1 == formName && x.Key.Item2.StartsWith(control.Name + ":"));
 
                         foreach (var comboElement in comboDict)
                         {
@@ -277,7 +275,7 @@ namespace G2Map
         {
             List<KeyValuePair<string, int>> ret = new List<KeyValuePair<string, int>>();
 
-            foreach (var dictEnt in language.ControlData.Where(x => x.Key.Item1 == formName && x.Key.Item2.StartsWith(control.Name)))
+            foreach (var dictEnt in language.ControlData.Where(x => x.Key.Item1 == formName && x.Key.Item2.StartsWith(control.Name + ":")))
             {
                 string[] keyElems = dictEnt.Key.Item2.Split(':');
                 int comboIndex = Int32.Parse(keyElems[1]);
@@ -344,6 +342,7 @@ namespace G2Map
                 }
 
                 FetchFormLocalization(doc, language, f.Name, f.Controls);
+                f.Dispose();
             }
         }
 

@@ -78,6 +78,7 @@ namespace G2Map.Controls {
                                                                                                                 e.Bounds.Height), frmString);
                 }
             }
+            frmString.Dispose();
             // Draw Focus Rectangle.
             e.DrawFocusRectangle();
             // Calling the base raises the DrawItem event for any outside handlers after the item

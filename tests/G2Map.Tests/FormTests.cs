@@ -175,14 +175,18 @@ namespace G2Map.Tests
             Localizer english = Program.Localize;
             var doc = XDocument.Load(TestImage.LocalizationFile);
             doc.Root.Add(new XElement("Language", new XAttribute("Culture", "de-DE"),
-                new XElement("Form", new XAttribute("Name", "MainForm"), new XElement("Control", new XAttribute("Name", "fileToolStripMenuItem"), "&Datei")),
+                new XElement("Form", new XAttribute("Name", "MainForm"), new XElement("Control", new XAttribute("Name", "fileToolStripMenuItem"), "&Datei"),
+                    new XElement("Control", new XAttribute("Name", "paletteComboBox"), "Palette")),
                 new XElement("Strings", new XElement("String", new XAttribute("Name", "BankSingular"), "Gruppe"))));
             string copy = Path.Combine(TestImage.Folder, Guid.NewGuid() + ".xml");
             doc.Save(copy);
             try
             {
                 Program.Localize = new Localizer(copy);
+                // Started in the language remembered from the last run.
+                Configuration.Culture = "de-DE";
                 Open();
+                Assert.Equal("&Datei", form.fileToolStripMenuItem.Text);
                 var items = form.languageToolStripMenuItem.DropDownItems;
                 Assert.Equal(2, items.Count);
 
