@@ -73,7 +73,7 @@ namespace G2Map.Controls {
                     }
                 } else {
                     // Draws regular text for a regular item.
-                    e.Graphics.DrawString((String)this.Items[e.Index].ToString(), e.Font, brush, new RectangleF(e.Bounds.Left + ImageList.ImageSize.Width,
+                    e.Graphics.DrawString(this.Items[e.Index].ToString(), e.Font, brush, new RectangleF(e.Bounds.Left + ImageList.ImageSize.Width,
                                                                                                                 e.Bounds.Top, e.Bounds.Width - ImageList.ImageSize.Width,
                                                                                                                 e.Bounds.Height), frmString);
                 }

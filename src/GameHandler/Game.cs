@@ -406,7 +406,7 @@ namespace G2Map.GameHandler
                 // areaNameBank << 14 multiplies the bank by 0x4000, the size of one bank, so bank
                 // 0x24 starts at 0x90000; the 16-bit pointer read from the table is then turned
                 // into an offset within it. A result past the end of the file ends the loop.
-                readOffset = (uint)((areaNameBank << 14) + GameBoy.Pointer2Offset((uint)Binary.Read16(ROM.Data, (uint)(GameIdent.MapNamePointerTableOffset + ((i - 1) * 4)))));
+                readOffset = (uint)((areaNameBank << 14) + GameBoy.Pointer2Offset(Binary.Read16(ROM.Data, (uint)(GameIdent.MapNamePointerTableOffset + ((i - 1) * 4)))));
                 if(readOffset >= ROM.Data.Length)
                     break;
                 string name = TextTables.ReadString(GameIdent.UsedTextTable.ToString(), ROM.Data, readOffset, true, -1);

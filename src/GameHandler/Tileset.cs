@@ -199,7 +199,7 @@ namespace G2Map.GameHandler
                             {
                                 // Each block's 16 tile indices go into four rows of four tiles,
                                 // block y occupying tile rows y*4 to y*4+3.
-                                tiles[iS].CopyTile((ushort)blockData[currpos++], x, y * 4 + h, ref blockImageData[iS], 4);
+                                tiles[iS].CopyTile(blockData[currpos++], x, y * 4 + h, ref blockImageData[iS], 4);
                             }
                         }
                     }

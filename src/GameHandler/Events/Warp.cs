@@ -24,7 +24,7 @@ namespace G2Map.GameHandler.Events
             TargetBank = Parent.ROM.Data[readOffset + 3];
             TargetMap = Parent.ROM.Data[readOffset + 4];
             // Moves the caller's offset past this record so the next event can be read from there.
-            readOffset = (uint)(readOffset + 5);
+            readOffset += 5;
         }
 
         /// <summary>
