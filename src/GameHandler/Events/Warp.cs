@@ -30,7 +30,7 @@ namespace G2Map.GameHandler.Events
         /// <summary>
         /// Writes the fields back in the same order and at the same offset they were read from.
         /// </summary>
-        public void Save()
+        public new void Save()
         {
             Parent.ROM.Data[Offset] = Y;
             Parent.ROM.Data[Offset + 1] = X;
