@@ -125,7 +125,7 @@ namespace G2Map.GameHandler
             // Searches the first 0x4000 bytes for this 4-byte pattern and takes the byte before it
             // as the palette-assignment bank. iC starts at 0, so a match at offset 0 would read
             // index -1. 0xFF means not found.
-            for (int iC = 0; iC < 0x4000; iC++)
+            for (int iC = 0; iC < GameBoy.BankSize; iC++)
             {
                 if (BitConverter.ToUInt32(Parent.ROM.Data, iC) == 0x4000CDD7)
                 {
